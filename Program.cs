@@ -1,14 +1,12 @@
-// Plays the engine's part: creates the server component, starts it, and quits it when standard
-// input ends (Ctrl+D).
-using System;
-
+// Plays the engine's part: starts the server, quits it when stdin ends (Ctrl+D), then lives on 6 s.
 static class Program
 {
     static void Main()
     {
         var component = new server();
         component.SendMessage("Start");
-        Console.In.ReadToEnd();
+        System.Console.In.ReadToEnd();
         component.SendMessage("OnApplicationQuit");
+        System.Threading.Thread.Sleep(6000);
     }
 }

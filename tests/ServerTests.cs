@@ -1,4 +1,3 @@
-// Runs the program as the README starts it and speaks to it over UDP.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -68,10 +67,11 @@ public class ServerTests : IDisposable
     {
         Assert.Equal(Heartbeat, NextLine().text);
         program.StandardInput.Close();
+        Assert.False(program.WaitForExit(500));
+        new UdpClient(7860).Dispose();
         Assert.True(program.WaitForExit(10000));
         program.WaitForExit();
         Assert.Equal(0, program.ExitCode);
         Assert.Empty(lines);
-        new UdpClient(7860).Dispose();
     }
 }
