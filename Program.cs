@@ -1,4 +1,4 @@
-// Plays the engine's part: starts the server, quits it when stdin ends (Ctrl+D), then lives on 6 s.
+// Plays the engine's part; Ctrl+D quits.
 static class Program
 {
     static void Main()

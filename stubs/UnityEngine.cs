@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine, a host program that is not rebuilt here: only the members
-// that src/server.cs and the start call.
+// A plain stand-in for the Unity engine: only the members that src/server.cs and the start call.
 using System;
 using System.Collections;
 using System.Reflection;
@@ -27,7 +26,6 @@ namespace UnityEngine
 
     public class MonoBehaviour
     {
-        // Steps the routine on a background thread, sleeping as each WaitForSeconds asks.
         public void StartCoroutine(IEnumerator routine)
         {
             new Thread(() =>
@@ -41,7 +39,6 @@ namespace UnityEngine
             }) { IsBackground = true }.Start();
         }
 
-        // Calls a message method such as Start by name, as the engine does, private or not.
         public void SendMessage(string methodName)
         {
             GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)

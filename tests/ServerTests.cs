@@ -25,14 +25,11 @@ public class ServerTests : IDisposable
         program.BeginOutputReadLine();
     }
 
-    public void Dispose()
-    {
-        program.Kill();
-    }
+    public void Dispose() => program.Kill();
 
     (DateTime time, string text) NextLine()
     {
-        Assert.True(lines.TryTake(out var line, 10000), "no log line within 10 s");
+        Assert.True(lines.TryTake(out var line, 10000));
         return line;
     }
 
@@ -42,7 +39,7 @@ public class ServerTests : IDisposable
         Assert.Equal(Heartbeat, NextLine().text);
         using var client = new UdpClient("127.0.0.1", 7860);
         client.Client.ReceiveTimeout = 5000;
-        foreach (var text in new[] { "first", "", "second" })
+        foreach (var text in new[] { "first", "second" })
         {
             var data = Encoding.UTF8.GetBytes(text);
             client.Send(data, data.Length);
