@@ -38,19 +38,26 @@ public class server : MonoBehaviour
     {
         while (isRunning)
         {
-            // Receive overwrites this endpoint with the sender's address, so the reply below goes
-            // back to whoever sent the datagram.
-            var remoteEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 7860);
-            // Blocks until a datagram arrives, so the flag is only checked again after a message;
-            // closing the socket is what ends this wait.
-            byte[] data = udpServer.Receive(ref remoteEndPoint);
-            string receivedMessage = Encoding.UTF8.GetString(data);
-            Debug.Log($"Received from {remoteEndPoint}: {receivedMessage}");
+            try
+            {
+                // Receive overwrites this endpoint with the sender's address, so the reply below goes
+                // back to whoever sent the datagram.
+                var remoteEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 7860);
+                // Blocks until a datagram arrives, so the flag is only checked again after a message;
+                // closing the socket is what ends this wait.
+                byte[] data = udpServer.Receive(ref remoteEndPoint);
+                string receivedMessage = Encoding.UTF8.GetString(data);
+                Debug.Log($"Received from {remoteEndPoint}: {receivedMessage}");
 
-            // Echo back the message
-            string responseMessage = "Message received: " + receivedMessage;
-            byte[] responseData = Encoding.UTF8.GetBytes(responseMessage);
-            udpServer.Send(responseData, responseData.Length, remoteEndPoint);
+                // Echo back the message
+                string responseMessage = "Message received: " + receivedMessage;
+                byte[] responseData = Encoding.UTF8.GetBytes(responseMessage);
+                udpServer.Send(responseData, responseData.Length, remoteEndPoint);
+            }
+            catch (SocketException)
+            {
+                // Only this datagram is lost; the loop goes on.
+            }
         }
     }
 

@@ -39,6 +39,8 @@ public class ServerTests : IDisposable
         Assert.Equal(Heartbeat, NextLine().text);
         using var client = new UdpClient("127.0.0.1", 7860);
         client.Client.ReceiveTimeout = 5000;
+        client.Send(new byte[65500], 65500);
+        NextLine();
         foreach (var text in new[] { "first", "second" })
         {
             var data = Encoding.UTF8.GetBytes(text);
