@@ -70,6 +70,11 @@ public class server : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        OnApplicationQuit();
+    }
+
     void OnApplicationQuit()
     {
         isRunning = false; // Stop the server loop
